@@ -9,8 +9,8 @@ using UnityEngine;
 public static class Program {
 
 	static int Main(string[] args){
-		if (args.Length == 0) {
-			Console.WriteLine ("usage: dotnet run --project example -- LEVEL [key=value ...] [action ...]");
+		if (args.Length == 0 || Array.IndexOf (Engine.scenes, args [0]) < 1) {
+			Console.WriteLine ("usage: dotnet run --project example -- LEVEL [key=value ...] [action ...]   (LEVEL: Level1 to Level15)");
 			return 2;
 		}
 		Scene.Load (args [0], args.Skip (1).Where (a => a.Contains ('=')).ToArray ());
@@ -33,12 +33,15 @@ public static class Program {
 	static void press(string action){
 		string[] a = action.Split (':', 2);
 		FieldInfo f = typeof(Gameplay_Script_Handler).GetField (a [0]);
+		MethodInfo m = typeof(Gameplay_Script_Handler).GetMethod (a [0]);
 		if (action == "Escape") {
 			Input.Press (KeyCode.Escape);
 		} else if (f != null && f.FieldType == typeof(bool)) {
 			f.SetValue (Scene.handler, true);
+		} else if (m != null) {
+			m.Invoke (Scene.handler, a.Skip (1).ToArray<object> ());
 		} else {
-			typeof(Gameplay_Script_Handler).GetMethod (a [0]).Invoke (Scene.handler, a.Skip (1).ToArray<object> ());
+			Console.WriteLine ("no such button or switch: " + a [0]);
 		}
 	}
 
@@ -47,7 +50,7 @@ public static class Program {
 		Console.WriteLine ("== " + Application.loadedLevelName + ", Time.timeScale " + Time.timeScale);
 		Console.WriteLine ("shown: " + string.Join (" ", Scene.objectFields.Where (f => ((GameObject)f.GetValue (h)).activeSelf).Select (f => f.Name)));
 		foreach (GameObject dialog in new[] { h.objective_dailoug, h.secDialoug }.Where (d => d.activeSelf)) {
-			Console.WriteLine (dialog.name + ": " + dialog.transform.GetChild (0).GetChild (0).GetComponent<UnityEngine.UI.Text> ().text);
+			Console.WriteLine (dialog.name + ": " + Scene.text (dialog));
 		}
 		Sprite bus = h.busLightButton.GetComponent<UnityEngine.UI.Image> ().sprite;
 		Console.WriteLine ("state: crane machinery " + h.vcs.using_craneMachinery + ", dig controls " + h.vcs.using_escavatorEscavateControls

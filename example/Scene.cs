@@ -71,6 +71,11 @@ public static class Scene {
 		new GameObject ("Road Painter").AddComponent<Rigidbody> ();
 	}
 
+	// a dialog's text stands at child 0 of its child 0
+	public static string text(GameObject dialog){
+		return dialog.transform.GetChild (0).GetChild (0).GetComponent<Text> ().text;
+	}
+
 	static GameObject child(GameObject parent, string name){
 		GameObject o = new GameObject (name);
 		o.transform.parent = parent.transform;

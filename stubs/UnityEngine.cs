@@ -22,7 +22,7 @@ namespace UnityEngine {
 
 		// runs frames for this many seconds of real time; game time goes on by Time.timeScale
 		public static void Run(double seconds){
-			for (int i = 0; i < Math.Round (seconds / frameTime); i++) {
+			for (long frames = (long)Math.Round (seconds / frameTime); frames > 0; frames--) {
 				gameTime += frameTime * Time.timeScale;
 				call ("Update");
 				foreach (Coroutine c in coroutines.Where (c => gameTime >= c.resumeAt - 1e-6).ToList ()) {

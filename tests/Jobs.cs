@@ -26,7 +26,7 @@ public class Jobs : Play {
 	[Fact]
 	public void ok_hides_the_objective_and_brings_the_buttons_back_after_two_seconds(){
 		Gameplay_Script_Handler h = play ("Level8");
-		Assert.Equal ("Use the Road Painter and paint the road lines.", text (h.objective_dailoug));
+		Assert.Equal ("Use the Road Painter and paint the road lines.", Scene.text (h.objective_dailoug));
 		h.Ok_dailoug_pressed ();
 		Assert.False (h.objective_dailoug.activeSelf);
 		Engine.Run (1.9);
@@ -57,7 +57,7 @@ public class Jobs : Play {
 		Assert.Equal (90f, h.truck.transform.eulerAngles.y);
 		Assert.True (h.mudOnTruck.activeSelf && h.destinationHelpers.activeSelf);
 		Assert.False (h.cutSceneLevel1.activeSelf || h.escavatorSand.activeSelf || h.cutSceneGameObject.activeSelf);
-		Assert.Equal ("Dump the escavated sand to create concreate mixture", text (h.secDialoug));
+		Assert.Equal ("Dump the escavated sand to create concreate mixture", Scene.text (h.secDialoug));
 	}
 
 	[Fact]
@@ -68,7 +68,7 @@ public class Jobs : Play {
 		Assert.False (h.objective_dailoug.activeSelf);
 		Engine.Run (10);
 		Assert.False (h.cutSceneCamera.activeSelf);
-		Assert.Equal ("Fill the Mixer truck with concrete mixture.", text (h.objective_dailoug));
+		Assert.Equal ("Fill the Mixer truck with concrete mixture.", Scene.text (h.objective_dailoug));
 	}
 
 	[Fact]
@@ -92,7 +92,7 @@ public class Jobs : Play {
 		Engine.Run (2);
 		Assert.False (h.cutSceneObject.activeSelf || h.skip_button11.activeSelf);
 		Assert.True (h.main_camera.activeSelf && h.gp_1.activeSelf && h.vcs.using_craneMachinery);
-		Assert.StartsWith ("The Vital City", text (h.objective_dailoug));
+		Assert.StartsWith ("The Vital City", Scene.text (h.objective_dailoug));
 	}
 
 	[Fact]
@@ -270,7 +270,7 @@ public class Jobs : Play {
 		Gameplay_Script_Handler h = play ("Level13");
 		h.secondaryDailoug ("Pave the road");
 		Assert.True (h.secDialoug.activeSelf);
-		Assert.Equal ("Pave the road", text (h.secDialoug));
+		Assert.Equal ("Pave the road", Scene.text (h.secDialoug));
 		h.okSecondaryDialoug ();
 		Assert.False (h.secDialoug.activeSelf);
 		Assert.True (h.gp_1.activeSelf);

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
@@ -26,10 +25,6 @@ public abstract class Play {
 		start (level, prefs);
 		Engine.Run (11);
 		return Scene.handler;
-	}
-
-	protected static string text(GameObject dialog){
-		return dialog.transform.GetChild (0).GetChild (0).GetComponent<Text> ().text;
 	}
 
 	protected int count(string line){
