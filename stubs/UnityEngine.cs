@@ -12,9 +12,9 @@ namespace UnityEngine {
 
 	public static class Engine {
 
-		public const double frameTime = 0.1;
+		const double frameTime = 0.1;
 		public static Action<string> onSceneLoad;
-		public static double gameTime;
+		static double gameTime;
 		public static readonly string[] scenes = File.ReadAllLines (Path.Combine (AppContext.BaseDirectory, "BuildSettings.txt"));
 		internal static int pendingLevel = -1;
 		internal static readonly List<GameObject> objects = new List<GameObject> ();
