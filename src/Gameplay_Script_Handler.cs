@@ -481,11 +481,14 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 
 
 				}
+		else if(Application.loadedLevelName == "Level6" && PlayerPrefs.GetInt ("already_level_unlocked") == 6 && PlayerPrefs.GetInt ("unlockLevel") < 15){
+						PlayerPrefs.SetInt ("unlockLevel", 7);
+				}
 
 		else if(Application.loadedLevelName == "Level7" && PlayerPrefs.GetInt ("already_level_unlocked") == 6 && PlayerPrefs.GetInt ("unlockLevel") < 15){
 
 
-						PlayerPrefs.SetInt ("unlockLevel", 7);
+						PlayerPrefs.SetInt ("unlockLevel", 8);
 						PlayerPrefs.SetInt ("already_level_unlocked", 7);
 
 
@@ -493,7 +496,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 		else if(Application.loadedLevelName == "Level8" && PlayerPrefs.GetInt ("already_level_unlocked") == 7 && PlayerPrefs.GetInt ("unlockLevel") < 15){
 
 
-						PlayerPrefs.SetInt ("unlockLevel", 8);
+						PlayerPrefs.SetInt ("unlockLevel", 9);
 						PlayerPrefs.SetInt ("already_level_unlocked", 8);
 
 
@@ -502,7 +505,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 		else if(Application.loadedLevelName == "Level9" && PlayerPrefs.GetInt ("already_level_unlocked") == 8 && PlayerPrefs.GetInt ("unlockLevel") < 15){
 
 
-						PlayerPrefs.SetInt ("unlockLevel",9);
+						PlayerPrefs.SetInt ("unlockLevel",10);
 						PlayerPrefs.SetInt ("already_level_unlocked", 9);
 
 
@@ -511,7 +514,7 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 		else if(Application.loadedLevelName == "Level10" && PlayerPrefs.GetInt ("already_level_unlocked") == 9 && PlayerPrefs.GetInt ("unlockLevel") < 15){
 
 
-						PlayerPrefs.SetInt ("unlockLevel", 10);
+						PlayerPrefs.SetInt ("unlockLevel", 11);
 						PlayerPrefs.SetInt ("already_level_unlocked", 10);
 						PlayerPrefs.SetString("unlockWorld3","yes");
 				}

@@ -9,7 +9,7 @@ public class Rules : Play {
 	public void each_level_completed_in_turn_unlocks_by_the_chain_and_worlds_2_and_3_open(){
 		// level, already_level_unlocked before (none on Level1: it counts as 1), unlockLevel and already_level_unlocked after
 		var chain = new (string level, int before, int unlock, int after)[] { ("Level1", 0, 2, 2), ("Level2", 2, 3, 3), ("Level3", 3, 4, 4),
-			("Level4", 4, 5, 5), ("Level5", 5, 6, 6), ("Level7", 6, 7, 7), ("Level8", 7, 8, 8), ("Level9", 8, 9, 9), ("Level10", 9, 10, 10),
+			("Level4", 4, 5, 5), ("Level5", 5, 6, 6), ("Level6", 6, 7, 6), ("Level7", 6, 8, 7), ("Level8", 7, 9, 8), ("Level9", 8, 10, 9), ("Level10", 9, 11, 10),
 			("Level11", 10, 12, 11), ("Level12", 11, 13, 12), ("Level13", 12, 14, 13), ("Level14", 13, 15, 14), ("Level15", 14, 16, 15) };
 		foreach (var c in chain) {
 			string[] prefs = { "unlockLevel=" + c.before, "Level1Tasks=done", "Level2Tasks=done", "rate_dialoug=1" };
