@@ -311,16 +311,16 @@ public class Gameplay_Script_Handler : MonoBehaviour {
 
 
 		if(Application.loadedLevelName != "Level4"){
-		StartCoroutine(disable_game_play_buttons_on_start(2f));
+		StartCoroutine(show_game_play_buttons_after(2f));
 		}
 		else
-		StartCoroutine(disable_game_play_buttons_on_start(6f));
+		StartCoroutine(show_game_play_buttons_after(6f));
 		
 	}
 
-	IEnumerator disable_game_play_buttons_on_start(float disable_time)
+	IEnumerator show_game_play_buttons_after(float wait_time)
 	{
-		yield return new WaitForSeconds (disable_time);
+		yield return new WaitForSeconds (wait_time);
 		if (Application.loadedLevelName == "Level4") {
 			cutSceneCamera.SetActive (false);
 			main_camera.SetActive (true);
